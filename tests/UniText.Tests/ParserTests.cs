@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using TestRunner.Parsers;
 using TestRunner.Views;
@@ -77,6 +78,30 @@ namespace UniText.Tests
             Assert.Equal(new[] { "A", "F" }, Keys(root));
             Assert.Equal(new[] { "B", "E" }, Keys(root.Children[0]));
             Assert.Equal(new[] { "D" }, Keys(root.Children[0].Children[0].Children[0]));
+        }
+
+        [Fact]
+        public void ParseFileReadsCodePage1251()
+        {
+            var text = "Сценарий: Тест\n  Шаг: один\n";
+            var file = Path.GetTempFileName();
+            try
+            {
+                // Cyrillic А..я is 0xC0..0xFF in code page 1251.
+                File.WriteAllBytes(file, text.Select(c => (byte)(c < 128 ? c : c - 'А' + 0xC0)).ToArray());
+                var root = UniTextParser.ParseFile(file, null);
+                Assert.Equal(new[] { "Сценарий" }, Keys(root));
+                Assert.Equal("Тест", root.Children[0].KeyValue);
+                Assert.Equal("один", root.Children[0].Children[0].KeyValue);
+
+                File.WriteAllBytes(file, new byte[0]);
+                Assert.Empty(UniTextParser.ParseFile(file, null).Children);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+            Assert.Null(UniTextParser.ParseFile(file, null));
         }
 
         [Fact]

@@ -10,6 +10,15 @@ namespace TestRunner.Parsers
     public static class UniTextParser
     {
         /// <summary>
+        /// Code page 1251, which ParseFile reads with, is served only once this provider is
+        /// registered.
+        /// </summary>
+        static UniTextParser()
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        }
+
+        /// <summary>
         /// Reads the file as code page 1251. An empty file gives an empty root, while any
         /// exception, such as a missing file, gives null, so callers must handle null.
         /// </summary>
