@@ -14,13 +14,19 @@ namespace aldadex
         /// <returns>Копия заданного узла.</returns>
         public static UniTextLine Clone(UniTextLine l)
         {
-            // Only Value and the child tree are copied. The copy's Index is reset to 0, and
-            // Parent, HasTimeOut, TimeOut and Parameter are left unset, including on the copied
-            // children.
-            var copy = new UniTextLine(0, l.Value);
+            // The copy keeps the node's Parent; each copied child points at its copied parent.
+            var copy = new UniTextLine(l.Index, l.Value)
+            {
+                Parent = l.Parent,
+                HasTimeOut = l.HasTimeOut,
+                TimeOut = l.TimeOut,
+                Parameter = l.Parameter
+            };
             foreach (var child in l.Children)
             {
-                copy.Children.Add(Clone(child));
+                var childCopy = Clone(child);
+                childCopy.Parent = copy;
+                copy.Children.Add(childCopy);
             }
             return copy;
         }

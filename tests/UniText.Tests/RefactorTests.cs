@@ -10,7 +10,16 @@ namespace UniText.Tests
         public void CloneCopiesSubtreeDeeply()
         {
             var root = UniTextParser.Parse("A: 1\n  B: 2\n    C: 3", null);
+            root.Children[0].HasTimeOut = true;
+            root.Children[0].TimeOut = "30";
+            root.Children[0].Parameter = "P";
             var copy = Refactor.Clone(root.Children[0]);
+            Assert.Same(root, copy.Parent);
+            Assert.Same(copy, copy.Children[0].Parent);
+            Assert.Equal(1, copy.Children[0].Index);
+            Assert.True(copy.HasTimeOut);
+            Assert.Equal("30", copy.TimeOut);
+            Assert.Equal("P", copy.Parameter);
             copy.Children[0].Children[0].Value = "    C: 4";
             copy.Children[0].Children.Clear();
 
