@@ -399,7 +399,7 @@ namespace TestRunner.Views
         {
             var value = KeyValue;
             var i = value.IndexOf("<", StringComparison.Ordinal);
-            var j = value.IndexOf(">", StringComparison.Ordinal);
+            var j = value.IndexOf(">", i + 1, StringComparison.Ordinal);
             var k = value.IndexOf(",", StringComparison.Ordinal);
             if (i < 0)
             {
@@ -456,14 +456,14 @@ namespace TestRunner.Views
         }
 
         /// <summary>
-        /// Returns the text from the first '&lt;' through the first '&gt;', so "x &lt;P&gt; y"
-        /// gives "&lt;P&gt;". Returns an empty string when either bracket is missing.
+        /// Returns the text from the first '&lt;' through the first '&gt;' after it, so
+        /// "x &lt;P&gt; y" gives "&lt;P&gt;". Returns an empty string when either bracket is missing.
         /// </summary>
         internal string GetAlias()
         {
             var value = KeyValue;
             var i = value.IndexOf("<", StringComparison.Ordinal);
-            var j = value.IndexOf(">", StringComparison.Ordinal);
+            var j = value.IndexOf(">", i + 1, StringComparison.Ordinal);
             if (i > -1 && j > -1)
                 return value.Substring(i, j - i + 1).Trim();
             return "";
