@@ -55,20 +55,20 @@ namespace TestRunner.Parsers
             var result = node;
             var j = data.Count;
             var i = 0;
-            // add marks a blank line. The next content line then reports E0000007 against index -
-            // 1, the last blank line, once per blank gap.
-            var add = false;
+            // gap marks a blank line. The next content line then reports E0000007 against
+            // index - 1, the last blank line, once per blank gap.
+            var gap = false;
             for (var index = 0; index < j; index++)
             {
                 var value = data[index];
                 if (value.Trim() == "")
                 {
-                    add = true;
+                    gap = true;
                     continue;
                 }
-                if (add && reporter != null)
+                if (gap && reporter != null)
                     reporter.RegisterError(index - 1, 1, "E0000007 Нарушение формата UniText (разрыв в теле скрипта. Инструкции далее исполняться не будут).");
-                add = false;
+                gap = false;
                 var len = value.Length;
                 var k = 0;
                 while (k <  len && value[k] == ' ')
@@ -200,11 +200,11 @@ namespace TestRunner.Parsers
         /// </summary>
         public static void ValidateKeyNames(UniTextLine i, IUnitextParserErrorReporter reporter)
         {
-            var a = new List<string>();
+            var keys = new List<string>();
             foreach (var l in i.Children)
             {
                 var key = l.Key;
-                if (a.IndexOf(key) != -1)
+                if (keys.IndexOf(key) != -1)
                 {
                     // The reported position is the end of the key's first occurrence in the raw
                     // line, indentation included.
@@ -214,7 +214,7 @@ namespace TestRunner.Parsers
                         new QuickFixDeleteLine());
                 }
                 else
-                    a.Add(key);
+                    keys.Add(key);
                 ValidateKeyNames(l, reporter);
             }
         }
