@@ -67,9 +67,9 @@ namespace TestRunner.Views
         {
             get
             {
-                var z = Value.Length;
+                var len = Value.Length;
                 var i = 0;
-                while (i < z && Value[i] == ' ')
+                while (i < len && Value[i] == ' ')
                 {
                     i++;
                 }
@@ -231,7 +231,7 @@ namespace TestRunner.Views
                     }
 
                     // Angle groups nest, and quoted strings inside them are skipped whole so that
-                    // brackets inside quotes don't count. The hap check steps one character
+                    // brackets inside quotes don't count. The beforeQuotes check steps one character
                     // forward when no quote was consumed, which guarantees progress.
                     while (k < t.Length && t[k] == '<')
                     {
@@ -241,7 +241,7 @@ namespace TestRunner.Views
                         {
                             if (t[k - 1] != '\\' && t[k] == '>') kp--;
                             if (t[k - 1] != '\\' && t[k] == '<') kp++;
-                            var hap = k;
+                            var beforeQuotes = k;
                             while (k < t.Length && t[k] == '\"')
                             {
                                 k++;
@@ -252,7 +252,7 @@ namespace TestRunner.Views
                                     k++;
                                 }
                             }
-                            if (hap == k) k++;
+                            if (beforeQuotes == k) k++;
                         }
                     }
 
@@ -335,7 +335,7 @@ namespace TestRunner.Views
                     {
                         if (s[i - 1] != '\\' && s[i] == '>') kp--;
                         if (s[i - 1] != '\\' && s[i] == '<') kp++;
-                        var hap = i;
+                        var beforeQuotes = i;
                         while (i < s.Length && s[i] == '\"')
                         {
                             i++;
@@ -346,7 +346,7 @@ namespace TestRunner.Views
                                 i++;
                             }
                         }
-                        if (hap == i) i++;
+                        if (beforeQuotes == i) i++;
 
                     }
                 }
