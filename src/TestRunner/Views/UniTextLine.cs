@@ -231,8 +231,8 @@ namespace TestRunner.Views
                     }
 
                     // Angle groups nest, and quoted strings inside them are skipped whole so that
-                    // brackets inside quotes don't count. The beforeQuotes check steps one character
-                    // forward when no quote was consumed, which guarantees progress.
+                    // brackets inside quotes don't count. The beforeQuotes check steps one
+                    // character forward when no quote was consumed, which guarantees progress.
                     while (k < t.Length && t[k] == '<')
                     {
                         k++;
